@@ -1,0 +1,27 @@
+using UnityEngine;
+
+public class MagicBuckler : Card
+{
+    public override void Execute()
+    {
+        ActionsQueue.instance.AddAction(() => {
+            GameManager.instance.d6Flipper.Flip(false);
+        });
+
+        ActionsQueue.instance.AddAction(() => {
+            // The restored shield is capped at the maximum; predictions are not updated here.
+            GameManager.instance.RestorePlayersShield(GameManager.instance.CurrentPlayer, GameManager.instance.d6Flipper.LastFlipIndex, limitByMax: true, handlePredictions: false);
+        });
+
+        ActionsQueue.instance.AddAction(new System.Action(() => {
+            base.Execute();
+        }));
+    }
+
+    public override void GetPotentialCardStats()
+    {
+        base.GetPotentialCardStats();
+        // Predicted shield is a rough d6 average, not the rolled value.
+        shield = 3;
+    }
+}

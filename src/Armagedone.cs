@@ -13,7 +13,7 @@ public class Armagedone : Card
         });
 
         ActionsQueue.instance.AddAction(() => {
-            GameManager.instance.HitPlayer(GameManager.instance.CurrentOpponent, GameManager.instance.d6Flipper.LastFlipIndex, damageShield: false, multiplyDamageByTwo: false);
+            GameManager.instance.HitPlayer(GameManager.instance.CurrentOpponent, GameManager.instance.d6Flipper.LastFlipIndex, true);
         });
 
         ActionsQueue.instance.AddAction(() => {
@@ -21,7 +21,7 @@ public class Armagedone : Card
         });
 
         ActionsQueue.instance.AddAction(() => {
-            GameManager.instance.HitPlayer(GameManager.instance.CurrentOpponent, GameManager.instance.d6Flipper.LastFlipIndex, damageShield: false, multiplyDamageByTwo: false);
+            GameManager.instance.HitPlayer(GameManager.instance.CurrentOpponent, GameManager.instance.d6Flipper.LastFlipIndex, true);
         });
 
         ActionsQueue.instance.AddAction(() => {
@@ -30,7 +30,7 @@ public class Armagedone : Card
 
         // This last roll damages CurrentPlayer, the card's own user, not the opponent.
         ActionsQueue.instance.AddAction(() => {
-            GameManager.instance.HitPlayer(GameManager.instance.CurrentPlayer, GameManager.instance.d6Flipper.LastFlipIndex, damageShield: false, multiplyDamageByTwo: false);
+            GameManager.instance.HitPlayer(GameManager.instance.CurrentPlayer, GameManager.instance.d6Flipper.LastFlipIndex, true);
         });
 
         ActionsQueue.instance.AddAction(() => {

@@ -48,7 +48,7 @@ public class Card : MonoBehaviour
         {
             // Outside PvP, only Player1's cards can be used, and only while waiting for that
             // player's turn.
-            if (cardOwner == GameManager.instance.Player1 && Controller.instance.game.type != GameType.PvP && GameManager.instance.gamePhaseController.currentGamePhase == CurrentGamePhase.waitingForPLayerTurn) return true;
+            if (cardOwner == GameManager.instance.Player1 && Controller.instance.game.type != GameType.PvP && GameManager.instance.gamePhaseController.currentGamePhase == GamePhaseController.GamePhase.Player1Turn) return true;
             else if (Controller.instance.game.type == GameType.PvP) return true;
             else return false;
         }

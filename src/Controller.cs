@@ -27,7 +27,7 @@ public class Controller : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The selected pack picks a pair of characters. The Normal side gets the first character of
+	/// The selected pack picks a pair of characters. The Demons side gets the first character of
 	/// the pair and any other side gets the second. Each player is resolved on their own, so both
 	/// may get the same deck.
 	/// </summary>
@@ -37,7 +37,7 @@ public class Controller : MonoBehaviour
 		// characters in place.
 		if(ChooseMenu.instance.selectedPack == 0)
 		{
-			if (firstPlayerSide == PlayerSide.Normal)
+			if (firstPlayerSide == PlayerSide.Demons)
 			{
 				game.firstPlayerDeck = allDecks.azazellDeck;
 				game.firstPlayerCharacter = "Azazell";
@@ -48,7 +48,7 @@ public class Controller : MonoBehaviour
 				game.firstPlayerCharacter = "Merlinus";
 			}
 
-			if (secondPlayerSide == PlayerSide.Normal)
+			if (secondPlayerSide == PlayerSide.Demons)
 			{
 				game.secondPlayerDeck = allDecks.azazellDeck;
 				game.secondPlayerCharacter = "Azazell";
@@ -62,7 +62,7 @@ public class Controller : MonoBehaviour
 
 		if (ChooseMenu.instance.selectedPack == 1)
 		{
-			if (firstPlayerSide == PlayerSide.Normal)
+			if (firstPlayerSide == PlayerSide.Demons)
 			{
 				game.firstPlayerDeck = allDecks.gorrahDeck;
 				game.firstPlayerCharacter = "Gorrah";
@@ -73,7 +73,7 @@ public class Controller : MonoBehaviour
 				game.firstPlayerCharacter = "Fibonacius";
 			}
 
-			if (secondPlayerSide == PlayerSide.Normal)
+			if (secondPlayerSide == PlayerSide.Demons)
 			{
 				game.secondPlayerDeck = allDecks.gorrahDeck;
 				game.secondPlayerCharacter = "Gorrah";
@@ -87,7 +87,7 @@ public class Controller : MonoBehaviour
 
 		if (ChooseMenu.instance.selectedPack == 2)
 		{
-			if (firstPlayerSide == PlayerSide.Normal)
+			if (firstPlayerSide == PlayerSide.Demons)
 			{
 				game.firstPlayerDeck = allDecks.mordulukDeck;
 				game.firstPlayerCharacter = "Morduluk";
@@ -98,7 +98,7 @@ public class Controller : MonoBehaviour
 				game.firstPlayerCharacter = "Lucius";
 			}
 
-			if (secondPlayerSide == PlayerSide.Normal)
+			if (secondPlayerSide == PlayerSide.Demons)
 			{
 				game.secondPlayerDeck = allDecks.mordulukDeck;
 				game.secondPlayerCharacter = "Morduluk";

@@ -298,7 +298,7 @@ public class GameManager : MonoBehaviourPun
     /// ignoresConvertation is passed as true so the redirected call cannot convert back into
     /// damage.
     /// </summary>
-    public void HitPlayer(GamePlayer player, int damage, bool ignoresShield, bool ignoresConvertation = false)
+    public void HitPlayer(GamePlayer player, int damage, bool ignoresShield = false, bool ignoresConvertation = false)
     {
         if (damageAndHealthConvertation && !ignoresConvertation)
         {

@@ -33,7 +33,7 @@ public class LocalizationManager : MonoBehaviour {
 		DontDestroyOnLoad(gameObject);
 
         // Every language other than English gets the Russian file.
-        if(Settings.currentLanguage == SystemLanguage.English)
+        if(Settings.currentLanguage == Settings.Language.English)
         {
             LoadLocalizedText("/localizedText_en.json");
         } else
@@ -49,8 +49,8 @@ public class LocalizationManager : MonoBehaviour {
 		// New localized text instance (to be filled below)
 		localizedText = new Dictionary<string,string>();
 
-        // Builds an Android jar URL into the APK assets folder. The same path string is also given
-        // to File.ReadAllText on other platforms.
+        // Builds an Android jar URL into the APK assets folder; other platforms read the file from
+        // the streaming assets folder.
         string data_path = "jar:file://" + Application.dataPath + "!/assets" + fileName;
 
 
@@ -66,7 +66,7 @@ public class LocalizationManager : MonoBehaviour {
         }
         else
         {
-            dataAsJson = File.ReadAllText(data_path);
+            dataAsJson = File.ReadAllText(Application.streamingAssetsPath + fileName);
         }
         
 		// Create a new LocalizationData variable

@@ -9,8 +9,8 @@ public class MagicBuckler : Card
         });
 
         ActionsQueue.instance.AddAction(() => {
-            // The restored shield is capped at the maximum; predictions are not updated here.
-            GameManager.instance.RestorePlayersShield(GameManager.instance.CurrentPlayer, GameManager.instance.d6Flipper.LastFlipIndex, limitByMax: true, handlePredictions: false);
+            // The restored shield is capped at the maximum.
+            GameManager.instance.RestorePlayersShield(GameManager.instance.CurrentPlayer, GameManager.instance.d6Flipper.LastFlipIndex);
         });
 
         ActionsQueue.instance.AddAction(new System.Action(() => {

@@ -10,7 +10,7 @@ public class MagicFortress : Card
 
         ActionsQueue.instance.AddAction(() => {
             // Capped at the shield maximum, so a high roll may restore less.
-            GameManager.instance.RestorePlayersShield(GameManager.instance.CurrentPlayer, GameManager.instance.d20Flipper.LastFlipIndex, limitByMax: true, handlePredictions: false);
+            GameManager.instance.RestorePlayersShield(GameManager.instance.CurrentPlayer, GameManager.instance.d20Flipper.LastFlipIndex);
         });
 
         ActionsQueue.instance.AddAction(new System.Action(() => {

@@ -73,7 +73,7 @@ public class PlayFieldSetup : MonoBehaviour
     {
         // Bottom side: the Demons frame sits at y 0 with text at -101.5, the other frame is raised
         // to y 15 with text lowered to -115.
-        if(Controller.instance.game.firstPlayerSide == Player.PlayerSide.Demons)
+        if(Controller.instance.game.firstPlayerSide == PlayerSide.Demons)
         {
             bottomPortraitBackground.rectTransform.sizeDelta =
             new Vector2(bottomPortraitBackground.rectTransform.sizeDelta.x, 320);
@@ -99,7 +99,7 @@ public class PlayFieldSetup : MonoBehaviour
            
         // Top side sets localPosition rather than anchoredPosition for the text, so these values
         // are relative to the pivot, not the anchors.
-        if (Controller.instance.game.secondPlayerSide == Player.PlayerSide.Demons)
+        if (Controller.instance.game.secondPlayerSide == PlayerSide.Demons)
         {
             topPortraitBackground.rectTransform.sizeDelta =
             new Vector2(topPortraitBackground.rectTransform.sizeDelta.x, 320);

@@ -1,6 +1,7 @@
 using System.Collections;
 using UnityEngine;
 using ExitGames.Client.Photon;
+using Hashtable = ExitGames.Client.Photon.Hashtable;
 using Photon.Pun;
 using Photon.Realtime;
 

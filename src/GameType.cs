@@ -1,0 +1,9 @@
+/// <summary>
+/// Local two players, against the computer, or online over Photon.
+/// </summary>
+public enum GameType
+{
+    PvP,
+    PvE,
+    PvPMultiplayer
+}

@@ -1,0 +1,68 @@
+// Stand-in for UnityEngine.Events: UnityEvent with runtime listeners and persistent ones (a target
+// and a method name, as a scene stores them), which Instantiate points at the cloned target.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+    public delegate void UnityAction<T0>(T0 arg0);
+
+    public abstract class UnityEventBase
+    {
+        [NonSerialized] internal List<(Object target, string method)> persistent = new List<(Object, string)>();
+
+        /// <summary>A listener saved with the scene, as the Inspector adds it.</summary>
+        public void AddPersistentListener(Object target, string methodName) { persistent.Add((target, methodName)); }
+
+        protected void InvokePersistent(object[] args)
+        {
+            foreach (var (target, method) in persistent.ToArray())
+            {
+                if (target == null) continue;
+                var info = target.GetType().GetMethods().First(m => m.Name == method && m.GetParameters().Length <= args.Length);
+                try
+                {
+                    info.Invoke(target, info.GetParameters().Length == 0 ? null : args);
+                }
+                catch (System.Reflection.TargetInvocationException e)
+                {
+                    Engine.LogException(e.InnerException);
+                }
+            }
+        }
+
+        internal UnityEventBase CloneWith(Dictionary<Object, Object> map)
+        {
+            var copy = (UnityEventBase)Activator.CreateInstance(GetType());
+            copy.persistent = persistent.Select(p => (map.TryGetValue(p.target, out Object t) ? t : p.target, p.method)).ToList();
+            return copy;
+        }
+    }
+
+    public class UnityEvent : UnityEventBase
+    {
+        [NonSerialized] readonly List<UnityAction> listeners = new List<UnityAction>();
+        public void AddListener(UnityAction call) { listeners.Add(call); }
+        public void RemoveListener(UnityAction call) { listeners.Remove(call); }
+        public void RemoveAllListeners() { listeners.Clear(); }
+        public void Invoke()
+        {
+            InvokePersistent(new object[0]);
+            foreach (UnityAction call in listeners.ToArray()) call();
+        }
+    }
+
+    public class UnityEvent<T0> : UnityEventBase
+    {
+        [NonSerialized] readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
+        public void AddListener(UnityAction<T0> call) { listeners.Add(call); }
+        public void RemoveAllListeners() { listeners.Clear(); }
+        public void Invoke(T0 arg)
+        {
+            InvokePersistent(new object[] { arg });
+            foreach (UnityAction<T0> call in listeners.ToArray()) call(arg);
+        }
+    }
+}

@@ -112,7 +112,7 @@ public class CardDistributor : MonoBehaviour
                 // The opponent's numbers are hidden in PvE and online games.
                 if (player == GameManager.instance.Player2)
                 {
-                    TextMeshProUGUI[] cardNums = topCard.GetComponentsInChildren<TextMeshProUGUI>();
+                    TextMeshProUGUI[] cardNums = topCard.GetComponentsInChildren<TextMeshProUGUI>(true);
 
                     foreach (TextMeshProUGUI num in cardNums)
                     {

@@ -93,12 +93,12 @@ public class PostMatchScreenImagesManager : MonoBehaviour
         {
             // Replay is disabled in online matches; the dimmed label shows this visually.
             againButton.interactable = false;
-            againButton.GetComponentInChildren<TextMeshProUGUI>().alpha = 0.5f;
+            againButton.GetComponentInChildren<TextMeshProUGUI>(true).alpha = 0.5f;
         }
         else
         {
             againButton.interactable = true;
-            againButton.GetComponentInChildren<TextMeshProUGUI>().alpha = 1;
+            againButton.GetComponentInChildren<TextMeshProUGUI>(true).alpha = 1;
         }
 
         SetFinishingMove();
@@ -109,7 +109,7 @@ public class PostMatchScreenImagesManager : MonoBehaviour
     {
         // Children of finishingMoveParent are hidden first, so slots left over from a longer turn
         // stay hidden.
-        foreach (Transform item in finishingMoveParent.GetComponentInChildren<Transform>())
+        foreach (Transform item in finishingMoveParent.GetComponentInChildren<Transform>(true))
         {
             if (item != transform) item.gameObject.SetActive(false);
 

@@ -27,6 +27,22 @@ namespace UnityEngine
 
         internal static void Register(GameObject go) { all.Add(go); }
 
+        /// <summary>Forgets every object, coroutine and scene, as a fresh start of the player does.</summary>
+        public static void Reset()
+        {
+            foreach (GameObject go in all) go.destroyed = true;
+            all.Clear();
+            pendingStart.Clear();
+            coroutines.Clear();
+            invokes.Clear();
+            pendingDestroy.Clear();
+            AfterFrame = null;
+            ExceptionCount = 0;
+            Time.time = Time.deltaTime = 0;
+            Time.frameCount = 0;
+            SceneManagement.SceneManager.Reset();
+        }
+
         internal static IEnumerable<GameObject> AllObjects() { return all.Where(g => !g.destroyed).ToArray(); }
 
         public static void Frame(float deltaTime)
@@ -161,7 +177,7 @@ namespace UnityEngine
         internal static void LogException(Exception e)
         {
             ExceptionCount++;
-            Console.WriteLine("Exception: " + e);
+            Debug.output("Exception: " + e);
         }
 
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();

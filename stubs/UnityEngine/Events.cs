@@ -11,20 +11,21 @@ namespace UnityEngine.Events
 
     public abstract class UnityEventBase
     {
-        [NonSerialized] internal List<(Object target, string method)> persistent = new List<(Object, string)>();
+        [NonSerialized] internal List<(Object target, string method, object argument)> persistent = new List<(Object, string, object)>();
 
-        /// <summary>A listener saved with the scene, as the Inspector adds it.</summary>
-        public void AddPersistentListener(Object target, string methodName) { persistent.Add((target, methodName)); }
+        /// <summary>A listener saved with the scene, as the Inspector adds it, with or without a fixed argument.</summary>
+        public void AddPersistentListener(Object target, string methodName, object argument = null) { persistent.Add((target, methodName, argument)); }
 
         protected void InvokePersistent(object[] args)
         {
-            foreach (var (target, method) in persistent.ToArray())
+            foreach (var (target, method, argument) in persistent.ToArray())
             {
                 if (target == null) continue;
-                var info = target.GetType().GetMethods().First(m => m.Name == method && m.GetParameters().Length <= args.Length);
+                object[] given = argument != null ? new[] { argument } : args;
+                var info = target.GetType().GetMethods().First(m => m.Name == method && m.GetParameters().Length <= given.Length);
                 try
                 {
-                    info.Invoke(target, info.GetParameters().Length == 0 ? null : args);
+                    info.Invoke(target, info.GetParameters().Length == 0 ? null : given);
                 }
                 catch (System.Reflection.TargetInvocationException e)
                 {
@@ -36,7 +37,7 @@ namespace UnityEngine.Events
         internal UnityEventBase CloneWith(Dictionary<Object, Object> map)
         {
             var copy = (UnityEventBase)Activator.CreateInstance(GetType());
-            copy.persistent = persistent.Select(p => (map.TryGetValue(p.target, out Object t) ? t : p.target, p.method)).ToList();
+            copy.persistent = persistent.Select(p => (map.TryGetValue(p.target, out Object t) ? t : p.target, p.method, p.argument)).ToList();
             return copy;
         }
     }

@@ -79,6 +79,13 @@ namespace UnityEngine.SceneManagement
             }
         }
 
+        internal static void Reset()
+        {
+            scenes.Clear();
+            loading.Clear();
+            building = null;
+        }
+
         internal static void Advance()
         {
             foreach (var (operation, scene) in loading.ToArray())

@@ -30,7 +30,11 @@ namespace UnityEngine
         /// <summary>Forgets every object, coroutine and scene, as a fresh start of the player does.</summary>
         public static void Reset()
         {
-            foreach (GameObject go in all) go.destroyed = true;
+            foreach (GameObject go in all)
+            {
+                go.destroyed = true;
+                foreach (Component component in go.components) component.destroyed = true;
+            }
             all.Clear();
             pendingStart.Clear();
             coroutines.Clear();

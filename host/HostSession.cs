@@ -80,31 +80,23 @@ public class HostSession
         return Resources.FindObjectsOfTypeAll<Transform>().Where(t => t.parent == null && t.gameObject.Live);
     }
 
-    /// <summary>The first name is looked up anywhere, active objects first; the rest are children by name or #index.</summary>
+    /// <summary>The first name is looked up anywhere; the rest are children by name or #index. An active match wins.</summary>
     public GameObject Find(string path)
     {
         string[] parts = path.Split('/');
-        var everything = Resources.FindObjectsOfTypeAll<Transform>().Where(t => t.gameObject.Live).ToList();
-        IEnumerable<Transform> candidates = everything.Where(t => t.name == parts[0]).OrderBy(t => t.gameObject.activeInHierarchy ? 0 : 1);
-        foreach (Transform start in candidates)
+        var found = new List<GameObject>();
+        foreach (Transform start in Resources.FindObjectsOfTypeAll<Transform>().Where(t => t.gameObject.Live && t.name == parts[0]))
         {
-            Transform current = start;
+            IEnumerable<Transform> current = new[] { start };
             foreach (string part in parts.Skip(1))
             {
-                if (current == null) break;
-                if (part.StartsWith("#"))
-                {
-                    int index = int.Parse(part.Substring(1));
-                    current = index < current.childCount ? current.GetChild(index) : null;
-                }
-                else
-                {
-                    current = current.Cast<Transform>().OrderBy(t => t.gameObject.activeInHierarchy ? 0 : 1).FirstOrDefault(t => t.name == part);
-                }
+                current = part.StartsWith("#")
+                    ? current.Where(t => int.Parse(part.Substring(1)) < t.childCount).Select(t => t.GetChild(int.Parse(part.Substring(1))))
+                    : current.SelectMany(t => t.Cast<Transform>().Where(c => c.name == part));
             }
-            if (current != null) return current.gameObject;
+            found.AddRange(current.Select(t => t.gameObject));
         }
-        throw new PathException("no object at " + path);
+        return found.OrderBy(g => g.activeInHierarchy ? 0 : 1).FirstOrDefault() ?? throw new PathException("no object at " + path);
     }
 
     static string PathOf(Transform t)

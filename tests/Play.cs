@@ -72,6 +72,7 @@ class Play
         GameObject card = UnityEngine.Object.Instantiate(Scenes.CardPrefab(cardClass), slot.transform, false);
         card.GetComponent<Card>().SetCardOwner(owner ?? Game.Player1);
         card.GetComponent<CardController>().cardSlot = slot;
+        Host.Frame();
         return card.GetComponent<CardController>();
     }
 

@@ -157,8 +157,10 @@ public class HostSession
         Send<IBeginDragHandler>(dragged, data, (h, d) => h.OnBeginDrag(d));
         for (int i = 1; i <= 30; i++)
         {
+            Vector2 previous = Input.mousePosition;
             Input.mousePosition = Vector3.Lerp(from, to, i / 20f);
             data.position = Input.mousePosition;
+            data.delta = data.position - previous;
             Send<IDragHandler>(dragged, data, (h, d) => h.OnDrag(d));
             Frame();
         }

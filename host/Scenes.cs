@@ -312,9 +312,9 @@ static class Scenes
     static void BuildSettings(GameObject screen, UI_NavigationController navigation, Sounds sounds)
     {
         SettingsUI ui = screen.AddComponent<SettingsUI>();
-        ui.musicVolumeSlider = Slider("Music", screen.transform, ui, "MusicVolumeSliderChange");
-        ui.audioVolumeSlider = Slider("Sounds", screen.transform, ui, "AudioVolumeSliderChange");
-        ui.voiceOnSlider = Slider("Voice", screen.transform, ui, "VoiceOnSliderChanged");
+        ui.musicVolumeSlider = Slider("MusicVolume", "music", screen.transform, ui, "MusicVolumeSliderChange");
+        ui.audioVolumeSlider = Slider("SoundsVolume", "sounds", screen.transform, ui, "AudioVolumeSliderChange");
+        ui.voiceOnSlider = Slider("Voice", "voice", screen.transform, ui, "VoiceOnSliderChanged");
         ui.englishToggle = Make<Toggle>("English", screen.transform);
         Tmp("Label", ui.englishToggle.transform, "english", "english");
         ui.russianToggle = Make<Toggle>("Russian", screen.transform);
@@ -325,10 +325,10 @@ static class Scenes
         Btn("Back", screen.transform, "back", sounds, "OnClick", null, navigation, "OpenPreviousScreen", null);
     }
 
-    static Slider Slider(string name, Transform parent, SettingsUI ui, string method)
+    static Slider Slider(string name, string key, Transform parent, SettingsUI ui, string method)
     {
         Slider slider = Make<Slider>(name, parent);
-        Tmp("Label", slider.transform, name.ToLower(), name.ToLower());
+        Tmp("Label", slider.transform, key, key);
         slider.onValueChanged.AddPersistentListener(ui, method);
         return slider;
     }

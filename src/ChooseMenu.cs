@@ -2,12 +2,13 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
+using UnityEngine.EventSystems;
 
 /// <summary>
 /// Carousel of three packs, with player and AI tokens dropped onto side fields and coins marking
 /// the chosen sides.
 /// </summary>
-public class ChooseMenu : MonoBehaviour
+public class ChooseMenu : MonoBehaviour, IDragHandler, IEndDragHandler
 {
     /// <summary>
     /// Set in Awake; tokens and coins reach the menu through this field.
@@ -170,6 +171,22 @@ public class ChooseMenu : MonoBehaviour
         {
             Change(0);
         }
+    }
+
+    /// <summary>
+    /// A drag over the carousel moves the packs with the pointer; releasing it snaps them.
+    /// </summary>
+    public void OnDrag(PointerEventData eventData)
+    {
+        foreach (var p in packs)
+        {
+            StartCoroutine(ChangePackPosition(p, eventData.delta.x));
+        }
+    }
+
+    public void OnEndDrag(PointerEventData eventData)
+    {
+        Select();
     }
 
     /// <summary>

@@ -96,6 +96,7 @@ namespace UnityEngine.EventSystems
     public class PointerEventData : BaseEventData
     {
         public Vector2 position;
+        public Vector2 delta;
         public RaycastResult pointerCurrentRaycast;
     }
 

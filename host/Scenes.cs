@@ -238,14 +238,15 @@ static class Scenes
         images.player1CoinSide = Tmp("Player1CoinSide", images.player1Frame.transform, "");
         images.player2CoinSide = Tmp("Player2CoinSide", images.player2Frame.transform, "");
         images.finishingMoveParent = Obj("FinishingMove", gameOver.transform).transform;
-        for (int i = 0; i < 5; i++)
+        // A turn of combos can play more than a hand of five.
+        for (int i = 0; i < 10; i++)
         {
             Image slot = Img("Card" + i, images.finishingMoveParent);
             Tmp("Name", slot.transform, "");
             Tmp("Description", slot.transform, "");
         }
         images.againButton = Btn("Again", gameOver.transform, "again", sounds, "OnClick", null, gameOver, "SetActive", false,
-            gameManager, "FinishGame", null, setup, "SetUpPlayField", null);
+            gameManager, "FinishGame", null, setup, "SetUpPlayField", null, navigation, "OpenScreen", gameManager.playField);
         Btn("Menu", gameOver.transform, "menu", sounds, "OnClick", null, gameOver, "SetActive", false,
             gameManager, "FinishGame", null, navigation, "OpenMainScreen", null);
         return stats;

@@ -43,7 +43,7 @@ public class CardDistributor : MonoBehaviour
         // Stops any deal in progress before the hands are destroyed.
         StopAllCoroutines();
 
-        Transform[] cardsInHand1 = player1Hand.GetComponentsInChildren<Transform>();
+        Transform[] cardsInHand1 = player1Hand.GetComponentsInChildren<Transform>(true);
         foreach (Transform card in cardsInHand1)
         {
             // GetComponentsInChildren includes the hand itself, so it is skipped.
@@ -52,7 +52,7 @@ public class CardDistributor : MonoBehaviour
                 Destroy(card.gameObject);
             }
         }
-        Transform[] cardsInHand2 = player2Hand.GetComponentsInChildren<Transform>();
+        Transform[] cardsInHand2 = player2Hand.GetComponentsInChildren<Transform>(true);
         foreach (Transform card in cardsInHand2)
         {
             if (card != player2Hand)

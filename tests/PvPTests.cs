@@ -1,0 +1,29 @@
+using UnityEngine;
+using Xunit;
+
+public class PvPTests
+{
+    static GameManager Game { get { return Play.Game; } }
+
+    [Fact]
+    public void BothHandsPlayAndTheFieldTurnsForPlayer2()
+    {
+        var play = Play.Match("Player2", seed: 2);
+        for (int turn = 0; turn < 4; turn++)
+        {
+            Assert.True(play.Until(() => (Play.Phase == GamePhaseController.GamePhase.Player1Turn || Play.Phase == GamePhaseController.GamePhase.Player2Turn) && Play.QueueIdle));
+            bool second = Play.Phase == GamePhaseController.GamePhase.Player2Turn;
+            Assert.Equal(second ? 180 : 0, Game.fieldPvPRotator.playFieldcentre.rotation.eulerAngles.z);
+            Assert.Equal(second ? "AzazellPlayer1Up" : "AzazellPlayer1Down", Game.fieldPvPRotator.player1PortraitImage.sprite.name);
+            Assert.Equal(second, Game.bottomGradient.activeSelf);
+            Assert.Equal(!second, Game.topGradient.activeSelf);
+
+            Transform hand = second ? Game.cardDistributor.player2Hand : Game.cardDistributor.player1Hand;
+            Card card = hand.GetChild(0).GetComponentInChildren<Card>();
+            Assert.NotEqual("DeckBack", card.GetComponent<UnityEngine.UI.Image>().sprite.name);
+            play.Do("drag " + (second ? "Player2Hand" : "Player1Hand") + "/#0/#0 Centre");
+            Assert.Contains(card, second ? Game.cardHistory.usedCardsPlayer2 : Game.cardHistory.usedCardsPlayer1);
+        }
+        Assert.Equal(0, Engine.ExceptionCount);
+    }
+}

@@ -79,6 +79,9 @@ static class Scenes
         Btn("Settings", mainScreen.transform, "settings", sounds, "MainButton", null, navigation, "OpenScreen", settingsScreen);
 
         PlayFieldSetup playFieldSetup = BuildPlayfield(playfield, gameManager, navigation, sounds, roomScreen);
+        BuildLobby(lobbyScreen, roomScreen, navigation, sounds);
+        BuildRoom(roomScreen, playfield, navigation, sounds);
+        canvas.AddComponent<Photon.Chat.UtilityScripts.EventSystemSpawner>();
         BuildChooseMenu(chooseScreen, controller, playFieldSetup, navigation, playfield, sounds);
         BuildSettings(settingsScreen, navigation, sounds);
 
@@ -177,6 +180,7 @@ static class Scenes
         callbacks.roomCanvas = roomScreen.AddComponent<CurrentRoomCanvas>();
         callbacks.waitingScreen = Obj("WaitingScreen", field, active: false);
         callbacks.waitingTimer = Tmp("Timer", callbacks.waitingScreen.transform, "");
+        callbacks.waitingScreen.AddComponent<IgnoreUiRaycastWhenInactive>();
         return setup;
     }
 
@@ -399,5 +403,68 @@ static class Scenes
             doubleEdge.buttons = buttons;
         }
         return prefab;
+    }
+
+    static void BuildLobby(GameObject screen, GameObject roomScreen, UI_NavigationController navigation, Sounds sounds)
+    {
+        screen.AddComponent<LobbyNetwork>();
+        CallbacksSupport callbacks = screen.AddComponent<CallbacksSupport>();
+        callbacks.roomScreen = roomScreen;
+        callbacks.uiNavigationController = navigation;
+        callbacks.roomLayoutGroup = Make<RoomLayoutGroup>("Rooms", screen.transform);
+        GameObject listing = Prefab("RoomListing");
+        RoomListing roomListing = listing.AddComponent<RoomListing>();
+        Set(roomListing, "roomNameText", Tmp("Name", listing.transform, ""));
+        Set(roomListing, "joinButton", Btn("Join", listing.transform, "join", sounds, "OnClick", null));
+        callbacks.roomLayoutGroup.roomListingPrefab = listing;
+
+        GameObject search = Obj("Search", screen.transform);
+        TMPro.TMP_InputField searchField = search.AddComponent<TMPro.TMP_InputField>();
+        RoomSearcher searcher = search.AddComponent<RoomSearcher>();
+        searcher.roomsParent = callbacks.roomLayoutGroup.transform;
+        searchField.onValueChanged.AddPersistentListener(searcher, "ApplySearch");
+
+        RoomCreator creator = Make<RoomCreator>("NewRoom", screen.transform);
+        creator.roomName = Make<TMPro.TMP_InputField>("RoomName", creator.transform);
+        Btn("CreateRoom", creator.transform, "create_room", sounds, "OnClick", null, creator, "OnClickCreateRoom", null);
+        Btn("Back", screen.transform, "back", sounds, "OnClick", null, navigation, "OpenPreviousScreen", null);
+
+        // Photon Chat's channel list, as its demo lays it out; the editor-only hint goes at start.
+        GameObject chat = Obj("Chat", screen.transform);
+        chat.AddComponent<ChatGui>().CurrentChannelText = Txt("CurrentChannel", chat.transform, "");
+        Button channel = Btn("Channel", chat.transform, null);
+        channel.gameObject.AddComponent<ChannelSelector>().Channel = "Lobby";
+        Txt("Label", channel.transform, "Lobby").gameObject.AddComponent<Photon.Chat.UtilityScripts.TextButtonTransition>().Selectable = channel;
+        Txt("EditorHint", chat.transform, "Channels are listed here").gameObject.AddComponent<Photon.Chat.UtilityScripts.OnStartDelete>();
+    }
+
+    static void BuildRoom(GameObject screen, GameObject playfield, UI_NavigationController navigation, Sounds sounds)
+    {
+        CurrentRoomCanvas room = screen.GetComponent<CurrentRoomCanvas>();
+        GameObject players = Obj("Players", screen.transform);
+        View(players, 9);
+        PlayerLayoutGroup layout = players.AddComponent<PlayerLayoutGroup>();
+        layout.deckNames = new[] { "Azazell", "Gorrah", "Morduluk", "Merlinus", "Fibonacius", "Lucius" };
+        layout.deckSprites = layout.deckNames.Select(n => new Sprite(n + "Shirt")).ToArray();
+        GameObject listing = Prefab("PlayerListing");
+        PlayerListing playerListing = listing.AddComponent<PlayerListing>();
+        playerListing.playerName = Tmp("Name", listing.transform, "");
+        playerListing.playerDeck = Tmp("Deck", listing.transform, "");
+        playerListing.playerDeckImage = Img("DeckImage", listing.transform);
+        playerListing.leftArrow = Btn("Left", listing.transform, null, playerListing, "OnClick_Left", null).gameObject;
+        playerListing.rightArrow = Btn("Right", listing.transform, null, playerListing, "OnClick_Right", null).gameObject;
+        playerListing.readyButton = Btn("Ready", listing.transform, "ready", playerListing, "OnClick_PlayerReady", null).gameObject;
+        playerListing.readyText = Tmp("ReadyText", listing.transform, "ready", "ready").gameObject;
+        playerListing.readyText.SetActive(false);
+        layout.playerListingPrefab = listing;
+        screen.transform.parent.GetComponentInChildren<CallbacksSupport>(true).playerLayoutGroup = layout;
+
+        GameObject starter = Obj("GameStarter", screen.transform);
+        View(starter, 10);
+        GameStarter gameStarter = starter.AddComponent<GameStarter>();
+        gameStarter.playfieldScreen = playfield;
+        gameStarter.playerLayoutGroup = layout;
+        room.startButton = Btn("Start", screen.transform, "start", sounds, "OnClick", null, gameStarter, "OnClickStartGame", null).gameObject;
+        Btn("Leave", screen.transform, "leave", sounds, "OnClick", null, room, "OnClickLeaveRoom", null);
     }
 }

@@ -28,6 +28,8 @@ public class HostSession
         Directory.CreateDirectory(DataPath);
         Application.persistentDataPath = DataPath;
         UnityEngine.Random.InitState(Seed);
+        Photon.Pun.PhotonNetwork.CurrentRoom = null;
+        Photon.Pun.PhotonNetwork.Transport = Server == null ? null : new Photon.Pun.PhotonClient(Server);
         SceneManager.builders["LoadingScene"] = Scenes.LoadingScene;
         SceneManager.builders["MainScene"] = Scenes.MainScene;
         SceneManager.LoadScene("LoadingScene");

@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Concurrent;
 using System.IO;
+using System.Threading;
 
 /// <summary>
 /// The start: plays Unity's part for the game's scripts. Commands come one a line on stdin.
@@ -21,10 +23,30 @@ static class Program
             }
         }
         session.Start();
-        string line;
-        while ((line = Console.ReadLine()) != null)
+        if (!session.Realtime)
         {
-            if (!session.Execute(line)) break;
+            string line;
+            while ((line = Console.ReadLine()) != null)
+            {
+                if (!session.Execute(line)) break;
+            }
+            return 0;
+        }
+        // In real time the game runs on while it waits for the next command.
+        var lines = new BlockingCollection<string>();
+        new Thread(() =>
+        {
+            string line;
+            while ((line = Console.ReadLine()) != null) lines.Add(line);
+            lines.CompleteAdding();
+        }) { IsBackground = true }.Start();
+        while (!lines.IsCompleted)
+        {
+            if (lines.TryTake(out string command))
+            {
+                if (!session.Execute(command)) break;
+            }
+            else session.Frame();
         }
         return 0;
     }

@@ -176,6 +176,8 @@ static class Scenes
         gameManager.GetComponent<GamePhaseController>().gameOverScreen = gameOver;
         gameManager.matchStatsController = BuildGameOver(gameOver, gameManager, setup, navigation, sounds);
 
+        Btn("ExitMatch", field, "menu", sounds, "OnClick", null, gameManager, "FinishGame", null, navigation, "OpenMainScreen", null);
+
         PlayFieldCallbacks callbacks = playfield.AddComponent<PlayFieldCallbacks>();
         callbacks.roomCanvas = roomScreen.AddComponent<CurrentRoomCanvas>();
         callbacks.waitingScreen = Obj("WaitingScreen", field, active: false);

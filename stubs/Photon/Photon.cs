@@ -59,6 +59,7 @@ namespace Photon.Realtime
         internal int MasterClientId;
         internal readonly List<Player> players = new List<Player>();
 
+        internal void SetState(bool open, bool visible) { base.IsOpen = open; base.IsVisible = visible; }
         public new bool IsOpen { get { return base.IsOpen; } set { base.IsOpen = value; Pun.PhotonNetwork.Transport?.SetRoomState(value, IsVisible); } }
         public new bool IsVisible { get { return base.IsVisible; } set { base.IsVisible = value; Pun.PhotonNetwork.Transport?.SetRoomState(IsOpen, value); } }
         public new int PlayerCount { get { return players.Count; } }

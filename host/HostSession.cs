@@ -64,10 +64,17 @@ public class HostSession
         return true;
     }
 
+    readonly System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
+    long frames;
+
+    /// <summary>One frame of the player loop; in real time, frames keep pace with the wall clock.</summary>
     public void Frame()
     {
         Engine.Frame(FrameTime);
-        if (Realtime) Thread.Sleep((int)(FrameTime * 1000));
+        frames++;
+        if (!Realtime) return;
+        int ahead = (int)(frames * FrameTime * 1000 - clock.ElapsedMilliseconds);
+        if (ahead > 0) Thread.Sleep(ahead);
     }
 
     public void Wait(float seconds)

@@ -99,6 +99,16 @@ public class OnlineTests
 public class OnlineLeavingTests
 {
     [Fact]
+    public void TheMasterLeavingTheRoomSendsTheOtherOutToo()
+    {
+        using var online = new Online();
+        var (alice, bob) = online.Room();
+        alice.Send("click Leave");
+        alice.Expect("Canvas/LobbyScreen/NewRoom/CreateRoom/Label", 10, "LobbyScreen");
+        bob.Expect("Canvas/LobbyScreen/NewRoom/CreateRoom/Label", 10, "LobbyScreen");
+    }
+
+    [Fact]
     public void LeavingTheMatchByTheMenuGivesTheOtherTheWin()
     {
         using var online = new Online();

@@ -50,8 +50,6 @@ namespace Photon.Realtime
     public class RoomOptions
     {
         public int MaxPlayers;
-        public bool IsOpen = true;
-        public bool IsVisible = true;
     }
 
     public class Room : RoomInfo
@@ -90,7 +88,6 @@ namespace Photon.Pun
     {
         PeerStateValue State { get; }
         void Connect();
-        void Disconnect();
         void JoinLobby();
         bool CreateRoom(string name, RoomOptions options);
         bool JoinRoom(string name);
@@ -188,7 +185,6 @@ namespace Photon.Pun
         public virtual void OnJoinedLobby() { }
         public virtual void OnRoomListUpdate(List<RoomInfo> roomList) { }
         public virtual void OnJoinedRoom() { }
-        public virtual void OnLeftRoom() { }
         public virtual void OnPlayerEnteredRoom(Player newPlayer) { }
         public virtual void OnPlayerLeftRoom(Player otherPlayer) { }
         public virtual void OnMasterClientSwitched(Player newMasterClient) { }

@@ -84,11 +84,6 @@ namespace Photon.Pun
         /// <summary>Photon's default: 10 seconds.</summary>
         public int DisconnectTimeout = 10000;
 
-        public void Disconnect()
-        {
-            socket?.Close();
-        }
-
         void Send(JsonObject message)
         {
             try
@@ -246,7 +241,6 @@ namespace Photon.Pun
                     PhotonNetwork.CurrentRoom = null;
                     PhotonNetwork.LocalPlayer.CustomProperties.Clear();
                     lastRoom = null;
-                    Callback(c => c.OnLeftRoom());
                     Callback(c => c.OnConnectedToMaster());
                     break;
                 case "rpc":

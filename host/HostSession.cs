@@ -118,8 +118,7 @@ public class HostSession
     {
         for (Transform t = target.transform; t != null; t = t.parent)
         {
-            var handlers = t.GetComponents<MonoBehaviour>().Where(b => b is T && b.isActiveAndEnabled).Cast<T>()
-                .Concat(t.GetComponents<Behaviour>().Where(b => !(b is MonoBehaviour) && b is T && b.isActiveAndEnabled).Cast<T>()).ToList();
+            var handlers = t.GetComponents<Behaviour>().Where(b => b is T && b.isActiveAndEnabled).Cast<T>().ToList();
             if (handlers.Count == 0) continue;
             foreach (T handler in handlers) call(handler, data);
             return;

@@ -34,7 +34,7 @@ public class CardTests
 
         play.Do("click Player1Hand/#0/#0", "click ShowCardWindow/Right");
         Assert.Equal(Game.cardDistributor.player1Hand.GetChild(1).GetChild(0).GetChild(0).GetComponent<TMPro.TextMeshProUGUI>().text, Game.showCardWindow.cardName.text);
-        Assert.False(Game.showCardWindow.leftArrow.activeSelf == false);
+        Assert.True(Game.showCardWindow.leftArrow.activeSelf);
 
         play.Do("click ShowCardWindow/Use");
         Assert.False(Game.showCardWindow.gameObject.activeSelf);

@@ -126,7 +126,7 @@ public class GameOverTests
         Assert.Contains("[sound] Sounds: achivementSound", play.Output);
         Assert.True(Game.matchStatsController.player1Stats.Achievements >= 1);
         play.Do("show AchievementPopup");
-        Assert.Contains(play.Output, line => line == "Canvas/AchievementPopup/Title: Beginner's Luck" || line.StartsWith("Canvas/AchievementPopup/Title: "));
+        Assert.Contains(play.Output, line => line.StartsWith("Canvas/AchievementPopup/Title: "));
         Assert.Contains("Canvas/AchievementPopup/Description: ", play.Text);
 
         int count = achievements.unlockedAchievementsCount, score = achievements.achievementScore;

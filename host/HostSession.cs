@@ -125,8 +125,20 @@ public class HostSession
         }
     }
 
-    static PointerEventData Pointer(GameObject over)
+    GameObject hovered;
+
+    /// <summary>Moves the pointer onto the object: the one it leaves gets pointer exit, this one pointer enter.</summary>
+    void MoveTo(GameObject over)
     {
+        if (over == hovered) return;
+        if (hovered != null && hovered.activeInHierarchy) Send<IPointerExitHandler>(hovered, new PointerEventData(), (h, d) => h.OnPointerExit(d));
+        hovered = over;
+        Send<IPointerEnterHandler>(over, new PointerEventData(), (h, d) => h.OnPointerEnter(d));
+    }
+
+    PointerEventData Pointer(GameObject over)
+    {
+        MoveTo(over);
         Input.mousePosition = over.transform.position;
         return new PointerEventData { position = over.transform.position, pointerCurrentRaycast = new RaycastResult { gameObject = over } };
     }
@@ -134,6 +146,9 @@ public class HostSession
     static void CheckActive(GameObject target)
     {
         if (!target.activeInHierarchy) throw new PathException(target.name + " is not active");
+        // As the scene's raycast: an active cover drawn over a part of the field takes the pointer.
+        RaycastCover cover = Resources.FindObjectsOfTypeAll<RaycastCover>().FirstOrDefault(c => c.isActiveAndEnabled && target.transform.IsChildOf(c.covered));
+        if (cover != null) throw new PathException(target.name + " is covered by " + cover.name);
     }
 
     public void Click(GameObject target)
@@ -172,6 +187,7 @@ public class HostSession
             Send<IDragHandler>(dragged, data, (h, d) => h.OnDrag(d));
             Frame();
         }
+        MoveTo(target);
         data.pointerCurrentRaycast = new RaycastResult { gameObject = target };
         Send<IPointerUpHandler>(dragged, data, (h, d) => h.OnPointerUp(d));
         Send<IEndDragHandler>(dragged, data, (h, d) => h.OnEndDrag(d));
@@ -180,6 +196,7 @@ public class HostSession
 
     public void Type(GameObject target, string text)
     {
+        MoveTo(target);
         TMP_InputField field = target.GetComponent<TMP_InputField>() ?? throw new PathException(target.name + " has no input field");
         field.text = text;
         field.onValueChanged.Invoke(text);
@@ -189,6 +206,7 @@ public class HostSession
 
     public void SetValue(GameObject target, float value)
     {
+        MoveTo(target);
         Slider slider = target.GetComponent<Slider>();
         Toggle toggle = target.GetComponent<Toggle>();
         if (slider != null) slider.value = value;
@@ -209,4 +227,10 @@ public class HostSession
             }
         }
     }
+}
+
+/// <summary>An image drawn over a part of the scene, such as a gradient over a hand: while active, the pointer can't reach what it covers.</summary>
+public class RaycastCover : MonoBehaviour
+{
+    public Transform covered;
 }

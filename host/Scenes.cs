@@ -132,7 +132,9 @@ static class Scenes
         distributor.cardSlot = Prefab("CardSlot");
 
         gameManager.bottomGradient = Obj("BottomGradient", field);
+        gameManager.bottomGradient.AddComponent<RaycastCover>().covered = distributor.player1Hand;
         gameManager.topGradient = Obj("TopGradient", field);
+        gameManager.topGradient.AddComponent<RaycastCover>().covered = distributor.player2Hand;
         gameManager.dragArea = Obj("DragArea", field).transform;
         GameObject centre = Obj("Centre", field);
         gameManager.centre = centre.transform;
@@ -343,17 +345,18 @@ static class Scenes
     /// <summary>Cards that keep the turn: those that arm the next card, and the chains.</summary>
     static readonly HashSet<string> comboCards = new HashSet<string> { "LadyFortuna", "LadyInRed", "ManInBlack", "SecondChance", "EvilProdigy",
         "Miracle", "MagicMirror", "ElvenPoison", "LuckBringer", "ChainLightning", "PyroChain", "FibonaciusChain", "SharpClaws", "TailSting",
-        "SparklingLight", "FreezingBolt", "HealingHand", "SecondSkin" };
+        "SparklingLight", "FreezingBolt", "HealingHand", "SecondSkin", "Transmutation", "Translocation" };
 
     static readonly string[] demonCards = { "Armagedone", "BlackMonk", "BlackRitual", "CunningCloak", "DaaanasGift", "DarkEnvy", "DarkMessiah",
         "Demonologist", "DemonsWhip", "DragonSkin", "DragonsBreath", "EarthCrack", "EarthStomp", "EvilProdigy", "EvilTwist", "FireBreath",
         "FreshBlood", "GroundShake", "IronSkin", "LadyInRed", "LavaSpit", "ManInBlack", "PyroChain", "SharpClaws", "SharpFangs", "SnakeSpit",
         "TailSting", "Temptation", "VampiresTouch", "WallOfFire", "WallOfStone", "WarmFlesh", "Werewolf", "Adamiantine" };
 
+    // SecondChance comes before Restoration to fall in Fibonacius's deck, with LadyFortuna and LuckBringer, which flip the coin.
     static readonly string[] wizardCards = { "ArtessianHole", "ArtessianVessel", "BlessOfOdds", "ChainLightning", "Disarm", "DispelMagic",
         "DoubleEdge", "ElvenPoison", "EvenTheOdds", "FibonaciusChain", "FreezingBolt", "HealingHand", "HealingWave", "LadyFortuna",
         "LightningBolt", "LongArrows", "LuckBringer", "MagicBalance", "MagicBuckler", "MagicFortress", "MagicMirror", "MagicUnity",
-        "MassiveHeal", "MercifulHand", "Miracle", "PerfectBalance", "QuickSilver", "ReplenishLife", "Restoration", "SecondChance",
+        "MassiveHeal", "MercifulHand", "Miracle", "PerfectBalance", "QuickSilver", "ReplenishLife", "SecondChance", "Restoration",
         "SecondSkin", "SeekingBolt", "ShortArrows", "SparklingLight", "StreamOfLife", "Translocation", "Transmutation", "Unspell", "Wellness" };
 
     public static IEnumerable<string> AllCards { get { return demonCards.Concat(wizardCards); } }

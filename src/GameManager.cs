@@ -219,6 +219,9 @@ public class GameManager : MonoBehaviourPun
 
         receivedFatigue = false;
 
+        cardHistory.usedCardsPlayer1.Clear();
+        cardHistory.usedCardsPlayer2.Clear();
+
         topGradient.SetActive(true);
         bottomGradient.SetActive(true);
 
@@ -245,6 +248,8 @@ public class GameManager : MonoBehaviourPun
         // path.
         gamePhaseController.GameOver(true);
 
+        // Drops what the match still had queued, such as the AI's turn, before the hands are cleared.
+        ActionsQueue.instance.Clear();
         ActionsQueue.instance.AddAction(()=>cardDistributor.ClearHands());
 
         foreach (Card card in centre.GetComponentsInChildren<Card>(true))
@@ -381,7 +386,7 @@ public class GameManager : MonoBehaviourPun
 
         // DamageThisTurn is cleared only in AddAditionalStats, so this threshold covers everything
         // dealt since that call.
-        if(DamageThisTurn >= 40)
+        if(DamageThisTurn >= 40 && CurrentPlayer == Player1)
         {
             AchievementsManager.instance.Berserk();
         }

@@ -149,6 +149,18 @@ public class CardTests
         Assert.Equal(new[] { 20, 10, 20, 2 }, State);
 
         play.Player1Turn();
+        Board(10, 3, 20, 10);
+        Use(play, play.Give("Transmutation"));
+        Use(play, play.Give("LightningBolt"));
+        Assert.Equal(new[] { 14, 3, 20, 10 }, State);
+
+        play.Player1Turn();
+        Board(20, 3, 20, 10);
+        Use(play, play.Give("Translocation"));
+        Use(play, play.Give("IronSkin"));
+        Assert.Equal(new[] { 20, 3, 20, 6 }, State);
+
+        play.Player1Turn();
         Use(play, play.Give("ManInBlack"));
         Use(play, play.Give("LadyInRed"));
         Use(play, play.Give("LadyFortuna"));

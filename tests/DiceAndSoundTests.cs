@@ -35,10 +35,16 @@ public class DiceAndSoundTests
     [Fact]
     public void SecondChanceRerollsALostFlip()
     {
-        Play.Match().Player1Turn();
+        var play = Play.Match();
+        play.Player1Turn();
+        Decks decks = Controller.instance.allDecks;
+        Deck deck = new[] { decks.merlinusDeck, decks.fibonaciusDeck, decks.luciusDeck }.Single(d => d.cardList.Any(c => c.name == "SecondChance"));
+        Assert.Contains(deck.cardList, c => new[] { "FibonaciusChain", "HealingWave", "LadyFortuna", "LuckBringer" }.Contains(c.name));
+
         int wizards = 1;
+        play.Give("SecondChance").Use();
+        play.Player1Turn();
         Random.InitState(SeedFor(wizards, 0));
-        Game.coinFlipper.SecondChance();
         Game.coinFlipper.Flip();
         Assert.Equal(0, Game.coinFlipper.LastFlipIndex);
 
@@ -89,19 +95,19 @@ public class DiceAndSoundTests
         play.Do("click Online", "wait 0.1");
         Assert.Throws<System.InvalidOperationException>(() => Play.Find("EditorHint"));
         Text label = Play.Find("Channel").GetComponentInChildren<Text>();
-        var transition = label.GetComponent<Photon.Chat.UtilityScripts.TextButtonTransition>();
-        transition.OnPointerEnter(null);
+        play.Do("click Channel/Label");
         Assert.Equal(Color.black, label.color);
-        transition.OnPointerExit(null);
-        Assert.Equal(Color.white, label.color);
-        transition.Selectable.interactable = false;
-        transition.OnPointerEnter(null);
+        play.Do("type Search ");
         Assert.Equal(Color.white, label.color);
 
         Play.Find("Channel").GetComponent<ChannelSelector>().SetChannel("Wizards");
         play.Do("click Channel");
         Assert.Equal("Wizards", label.text);
         Assert.Equal("Wizards", Play.Find("CurrentChannel").GetComponent<Text>().text);
+
+        Play.Find("Channel").GetComponent<Button>().interactable = false;
+        play.Do("click Channel/Label");
+        Assert.Equal(Color.white, label.color);
 
         IgnoreUiRaycastWhenInactive waiting = Resources.FindObjectsOfTypeAll<IgnoreUiRaycastWhenInactive>().First();
         Assert.False(waiting.IsRaycastLocationValid(new Vector2(0, 0), Camera.main));

@@ -66,6 +66,20 @@ public class GameOverTests
     }
 
     [Fact]
+    public void MenuInTheAIsTurnLeavesTheNextMatchWorking()
+    {
+        var play = Play.Match();
+        play.Player1Turn();
+        play.Give("LightningBolt").Use();
+        Assert.True(play.Until(() => Play.Phase == GamePhaseController.GamePhase.Player2Turn));
+        play.Do("click ExitMatch", "wait 2", "click Play", "wait 1", "drag Player1 AzazellMerlinus/Demons", "drag AI AzazellMerlinus/Wizards",
+            "wait 1", "click LetsPlay", "wait 12");
+        Assert.True(Game.gameStarted);
+        Assert.Equal((5, 5), (Game.cardDistributor.player1Hand.childCount, Game.cardDistributor.player2Hand.childCount));
+        Assert.Equal(0, Engine.ExceptionCount);
+    }
+
+    [Fact]
     public void LifetimeStatsAreSavedAfterEachMatchAndShownOnTheTokens()
     {
         var play = Play.Match();
@@ -77,6 +91,7 @@ public class GameOverTests
         Assert.Contains("\"matchesWon\":1", json);
         Assert.Contains("\"matchesWonAI\":1", json);
         Assert.Contains("\"lastMatchVictory\":false", json);
+        Assert.Contains("\"lastMatchCardsUsed\":0", json);
 
         new Play(data: play.Data).Do("click Play");
         Assert.Equal(("1", "0", "1"), (Play.Find("Player1").transform.Find_("Victories").GetComponent<UnityEngine.UI.Text>().text,
@@ -128,6 +143,10 @@ public class GameOverTests
         play.Do("show AchievementPopup");
         Assert.Contains(play.Output, line => line.StartsWith("Canvas/AchievementPopup/Title: "));
         Assert.Contains("Canvas/AchievementPopup/Description: ", play.Text);
+
+        Game.gamePhaseController.nextPlayerTurn = GamePhaseController.GamePhase.Player1Turn;
+        Game.HitPlayer(Game.Player1, 40, true);
+        Assert.False(achievements.berserk);
 
         int count = achievements.unlockedAchievementsCount, score = achievements.achievementScore;
         AchievementsManager.instance.BeginnersLuck();

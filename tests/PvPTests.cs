@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -17,6 +18,9 @@ public class PvPTests
             Assert.Equal(second ? "AzazellPlayer1Up" : "AzazellPlayer1Down", Game.fieldPvPRotator.player1PortraitImage.sprite.name);
             Assert.Equal(second, Game.bottomGradient.activeSelf);
             Assert.Equal(!second, Game.topGradient.activeSelf);
+
+            play.Do("drag " + (second ? "Player1Hand" : "Player2Hand") + "/#0/#0 Centre");
+            Assert.EndsWith("is covered by " + (second ? "BottomGradient" : "TopGradient"), play.Output.Last());
 
             Transform hand = second ? Game.cardDistributor.player2Hand : Game.cardDistributor.player1Hand;
             Card card = hand.GetChild(0).GetComponentInChildren<Card>();

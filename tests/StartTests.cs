@@ -29,7 +29,7 @@ public class StartTests
     {
         string data = Directory.CreateTempSubdirectory("dw").FullName;
         File.WriteAllText(Path.Combine(data, "Stats.dat"), "{broken");
-        File.WriteAllText(Path.Combine(data, "Achievements.dat"), "not json");
+        File.WriteAllText(Path.Combine(data, "Achievements.dat"), "{\"unlockedAchievementsCount\":1e40}");
 
         new Play(data: data);
 

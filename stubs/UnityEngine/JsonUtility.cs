@@ -119,7 +119,7 @@ namespace UnityEngine
                 ReadObject(value, nested);
                 return nested;
             }
-            catch (InvalidOperationException e)
+            catch (Exception e) when (e is InvalidOperationException || e is FormatException || e is OverflowException)
             {
                 throw new ArgumentException("JSON value of the wrong type: " + e.Message);
             }

@@ -28,6 +28,7 @@ namespace UnityEngine
 
         public Transform GetChild(int index) { return children[index]; }
 
+        public bool IsChildOf(Transform ancestor) { return this == ancestor || (parentTransform != null && parentTransform.IsChildOf(ancestor)); }
         public int GetSiblingIndex() { return parentTransform == null ? 0 : parentTransform.children.IndexOf(this); }
 
         public void SetParent(Transform newParent) { SetParent(newParent, true); }

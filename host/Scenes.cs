@@ -175,6 +175,8 @@ static class Scenes
         rotator.showCardWindow = (RectTransform)window.transform;
 
         GameObject gameOver = Obj("GameOverScreen", field, active: false);
+        gameOver.AddComponent<RaycastCover>().covered = distributor.player1Hand;
+        gameOver.AddComponent<RaycastCover>().covered = distributor.player2Hand;
         gameManager.GetComponent<GamePhaseController>().gameOverScreen = gameOver;
         gameManager.matchStatsController = BuildGameOver(gameOver, gameManager, setup, navigation, sounds);
 

@@ -28,6 +28,14 @@ public class PvPTests
             play.Do("drag " + (second ? "Player2Hand" : "Player1Hand") + "/#0/#0 Centre");
             Assert.Contains(card, second ? Game.cardHistory.usedCardsPlayer2 : Game.cardHistory.usedCardsPlayer1);
         }
+
+        Assert.True(play.Until(() => Play.QueueIdle));
+        Game.Concede(Game.Player1);
+        Assert.True(play.Until(() => Game.gamePhaseController.gameOverScreen.activeSelf && Play.QueueIdle, 10));
+        int used = Game.cardHistory.usedCardsPlayer1.Count + Game.cardHistory.usedCardsPlayer2.Count;
+        play.Do("drag Player1Hand/#0/#0 Centre", "drag Player2Hand/#0/#0 Centre", "wait 3");
+        Assert.Contains(play.Output, line => line.EndsWith("is covered by GameOverScreen"));
+        Assert.Equal(used, Game.cardHistory.usedCardsPlayer1.Count + Game.cardHistory.usedCardsPlayer2.Count);
         Assert.Equal(0, Engine.ExceptionCount);
     }
 }

@@ -85,6 +85,7 @@ public class Bar : MonoBehaviour
             linkedText.color = normalColor;
         }
 
+        StopAllCoroutines();
         StartCoroutine(GraduateFillAmountChange(newValue));
     }
 

@@ -19,9 +19,8 @@ public class BlessOfOdds : Card
     {
         base.GetPotentialCardStats();
 
-        // Predicted damage is the opponent's drop to the mean; heal is computed as own health
-        // minus the mean, so a gain shows as negative.
+        // Predicted damage is the opponent's drop to the mean; heal is own rise to the mean.
         damage = GameManager.instance.CurrentOpponent.HealthPoints - (GameManager.instance.CurrentPlayer.HealthPoints + GameManager.instance.CurrentOpponent.HealthPoints) / 2;
-        heal = GameManager.instance.CurrentPlayer.HealthPoints - (GameManager.instance.CurrentPlayer.HealthPoints + GameManager.instance.CurrentOpponent.HealthPoints) / 2;
+        heal = (GameManager.instance.CurrentPlayer.HealthPoints + GameManager.instance.CurrentOpponent.HealthPoints) / 2 - GameManager.instance.CurrentPlayer.HealthPoints;
     }
 }

@@ -293,7 +293,20 @@ public class CoinFlipper : MonoBehaviourPun, IPointerClickHandler
                 (GameManager.instance.CurrentPlayer.side == "Wizards" && index == 1))
                {
                    GameManager.instance.matchStatsController.AddWonCoin();
+                   if (GameManager.instance.matchStatsController.player1Stats.CoinsWon == 4)
+                   {
+                       AchievementsManager.instance.SixLeafClover();
+                   }
                }
+        // A lost flip that a second chance rerolls is counted with the reroll's result, as the master does.
+        else if (!secondChance)
+        {
+            GameManager.instance.matchStatsController.AddLostCoin();
+            if (GameManager.instance.matchStatsController.player1Stats.CoinsLost == 4)
+            {
+                AchievementsManager.instance.NoLeafClover();
+            }
+        }
 
 
         secondChance = false;

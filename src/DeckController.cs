@@ -98,6 +98,7 @@ public class DeckController : MonoBehaviourPun
         // they were sent.
         shuffledDeck.Push(deckToShuffle[cardIndex]);
         deckToShuffle.RemoveAt(cardIndex);
+        UpdateCountText(shuffledDeck.Count);
     }
 
     [PunRPC]

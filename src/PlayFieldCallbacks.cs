@@ -18,6 +18,7 @@ public class PlayFieldCallbacks : MonoBehaviourPunCallbacks
     public GameObject waitingScreen;
     public TextMeshProUGUI waitingTimer;
     const float waitTime = 60f;
+    bool waitingToReconnect;
 
 
     public override void OnPlayerLeftRoom(Player otherPlayer)
@@ -43,11 +44,12 @@ public class PlayFieldCallbacks : MonoBehaviourPunCallbacks
         if (Controller.instance.game.type == GameType.PvPMultiplayer)
         {
             if (GameManager.instance.Player1 != null 
-            || (GameManager.instance.gamePhaseController.currentGamePhase != GamePhaseController.GamePhase.GameOverPhase && 
+            && (GameManager.instance.gamePhaseController.currentGamePhase != GamePhaseController.GamePhase.GameOverPhase && 
             cause == DisconnectCause.ClientTimeout))
             {
-                // Skips the reconnect loop while the peer is already connecting.
-                if (PhotonNetwork.NetworkingClient.LoadBalancingPeer.PeerState != PeerStateValue.Connecting)
+                // Skips the reconnect loop while the peer is already connecting or a failed retry
+                // reports from the running loop.
+                if (PhotonNetwork.NetworkingClient.LoadBalancingPeer.PeerState != PeerStateValue.Connecting && !waitingToReconnect)
                 {
                     PhotonNotification.instance.Print("Disconnected: " + cause.ToString());
                     StartCoroutine("WaitToReconnect");
@@ -98,6 +100,7 @@ public class PlayFieldCallbacks : MonoBehaviourPunCallbacks
 
     IEnumerator WaitToReconnect()
     {
+        waitingToReconnect = true;
         waitingScreen.SetActive(true);
         float timeLeft = waitTime;
 
@@ -120,6 +123,8 @@ public class PlayFieldCallbacks : MonoBehaviourPunCallbacks
             }
         }
 
+        waitingToReconnect = false;
+
         // Still not connected after 60 seconds: leave the match for the main screen.
         if (PhotonNetwork.NetworkingClient.LoadBalancingPeer.PeerState == PeerStateValue.Connected)
         {
@@ -129,6 +134,12 @@ public class PlayFieldCallbacks : MonoBehaviourPunCallbacks
         {
             FindObjectOfType<UI_NavigationController>().OpenMainScreen();
         }
+    }
+
+    // Closing the playfield stops a running loop with it, so the next disconnection starts a new one.
+    void OnDisable()
+    {
+        waitingToReconnect = false;
     }
 
     void TimeOut()

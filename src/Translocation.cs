@@ -14,8 +14,8 @@ public class Translocation : Card
     public override void GetPotentialCardStats()
     {
         base.GetPotentialCardStats();
-        // Without conversion enabled the card predicts no effect.
-        if(GameManager.instance.DamageAndShieldConvertationEnabled)
+        // With conversion already enabled the card predicts no effect.
+        if(!GameManager.instance.DamageAndShieldConvertationEnabled)
         {
             // At half the maximum shield or more, conversion is rated as damage, otherwise as
             // shield.

@@ -27,6 +27,9 @@ class Running : IDisposable
 
     public string[] Lines { get { lock (lines) return lines.ToArray(); } }
 
+    /// <summary>A copy's data folder.</summary>
+    public string Data;
+
     public void Send(params string[] commands)
     {
         foreach (string command in commands) process.StandardInput.WriteLine(command);
@@ -78,6 +81,7 @@ class Online : IDisposable
         string data = Directory.CreateTempSubdirectory("dw").FullName;
         File.WriteAllText(Path.Combine(data, "PlayerPrefs.txt"), "NickName=" + nick + "\n");
         var copy = new Running("Host.dll", "--realtime --server " + Address + " --seed " + seed + " --data " + data);
+        copy.Data = data;
         Copies.Add(copy);
         return copy;
     }

@@ -94,6 +94,25 @@ public class OnlineTests
         Assert.NotEmpty(played);
         Assert.Equal(played, bob.Lines.Where(l => l.StartsWith("Canvas/PlayfieldScreen/Centre/")).OrderBy(l => l).ToArray());
     }
+
+    [Fact]
+    public void TheOtherCopyRecordsTheCoinsItLoses()
+    {
+        using var online = new Online();
+        var (alice, bob) = online.Match();
+        bob.Expect("Player1Hand/CardSlot/", 10, "Player1Hand");
+        // Bob, on Wizards, loses his first coin flip (Demons) with these seeds.
+        for (int i = 0; i < 20 && !bob.Lines.Any(l => l.Contains("Coin: Demons")); i++)
+        {
+            alice.Send("drag Player1Hand/#0/#0 Centre", "wait 1", "click Buttons/D6", "wait 1");
+            bob.Send("drag Player1Hand/#0/#0 Centre", "wait 1", "click Buttons/D6", "wait 1");
+            System.Threading.Thread.Sleep(4000);
+        }
+        System.Threading.Thread.Sleep(3000);
+        alice.Send("click ExitMatch");
+        bob.Expect("GameOverScreen/Board/Player1Victory", 30, "GameOverScreen");
+        Assert.Contains("\"totalCoinsLost\":1", System.IO.File.ReadAllText(System.IO.Path.Combine(bob.Data, "Stats.dat")));
+    }
 }
 
 public class OnlineLeavingTests
@@ -138,7 +157,7 @@ public class OnlineLeavingTests
         var (alice, bob) = online.Match();
         System.Threading.Thread.Sleep(3000);
         online.Relay.Dispose();
-        bob.Expect("Disconnected: ServerTimeout", 20, "Notification");
+        bob.Expect("Disconnected: ClientTimeout", 20, "Notification");
         bob.Expect("WaitingScreen/Timer: 60", 20, "WaitingScreen");
         bob.Expect("Canvas/MainScreen/Play/Label", 80, "MainScreen");
     }

@@ -82,6 +82,17 @@ public class RulesTests
     }
 
     [Fact]
+    public void ABarChangedAgainMidWaySettlesAtTheLastValue()
+    {
+        var play = Started();
+        Game.Player1.HealthPoints = 2;
+        play.Host.Wait(0.5f);
+        Game.Player1.HealthPoints = 20;
+        play.Host.Wait(3);
+        Assert.Equal(1f, Game.player1HealthBar.linkedBar.fillAmount);
+    }
+
+    [Fact]
     public void FatigueCostsFiveAndRefillsTheDeck()
     {
         var play = Started();
@@ -146,6 +157,16 @@ public class RulesTests
         Game.Player1.ShieldPoints = 0;
         Game.ai.StartTurn();
         Assert.Contains(bolt.GetComponent<Card>(), Game.cardHistory.usedCardsThisTurn);
+    }
+
+    [Fact]
+    public void BlessOfOddsRatesTheCastersRiseToTheMeanAsHealForTheAI()
+    {
+        var play = Started();
+        Game.Player1.HealthPoints = 4;
+        Card bless = play.Give("BlessOfOdds").GetComponent<Card>();
+        bless.GetPotentialCardStats();
+        Assert.Equal((8, 8), (bless.damage, bless.heal));
     }
 
     [Fact]

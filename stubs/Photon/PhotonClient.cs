@@ -77,7 +77,8 @@ namespace Photon.Pun
                 catch (ObjectDisposedException)
                 {
                 }
-                if (mine == socket) inbox.Enqueue(new JsonObject { ["ev"] = "disconnected", ["cause"] = "ServerTimeout" });
+                // A server that goes silent is the client's own timeout in Photon.
+                if (mine == socket) inbox.Enqueue(new JsonObject { ["ev"] = "disconnected", ["cause"] = "ClientTimeout" });
             }) { IsBackground = true }.Start();
         }
 

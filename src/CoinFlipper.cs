@@ -254,7 +254,7 @@ public class CoinFlipper : MonoBehaviourPun, IPointerClickHandler
     [PunRPC]
     private void RPC_SynchFlip(byte index, bool instantFlip, bool noFail)
     {
-        this.LastFlipIndex = (int)index;
+        LastFlipIndex = index;
 
         if (instantFlip)
         {

@@ -144,7 +144,7 @@ public class D20Flipper : MonoBehaviourPun, IPointerClickHandler
     [PunRPC]
     private void RPC_SynchFlip(byte index)
     {
-        this.LastFlipIndex = (int)index;
+        LastFlipIndex = index;
 
         Animate(index);
 

@@ -132,7 +132,7 @@ public class D6Flipper : MonoBehaviourPun, IPointerClickHandler
     [PunRPC]
     private void RPC_SynchFlip(byte index, bool instantFlip)
     {
-        this.LastFlipIndex = (int)index;     
+        LastFlipIndex = index;
 
         Animate(index);
 

@@ -20,9 +20,9 @@ public class Demonologist : Card
             });
         }
 
-        ActionsQueue.instance.AddAction(new System.Action(() => {
+        ActionsQueue.instance.AddAction(() => {
             base.Execute();
-        }));
+        });
     }
 
     public override void GetPotentialCardStats()

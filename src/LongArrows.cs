@@ -26,9 +26,9 @@ public class LongArrows : Card
             });
         }
 
-        ActionsQueue.instance.AddAction(new System.Action(() => {
+        ActionsQueue.instance.AddAction(() => {
             base.Execute();
-        }));
+        });
     }
 
     public override void GetPotentialCardStats()

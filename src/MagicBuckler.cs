@@ -13,9 +13,9 @@ public class MagicBuckler : Card
             GameManager.instance.RestorePlayersShield(GameManager.instance.CurrentPlayer, GameManager.instance.d6Flipper.LastFlipIndex);
         });
 
-        ActionsQueue.instance.AddAction(new System.Action(() => {
+        ActionsQueue.instance.AddAction(() => {
             base.Execute();
-        }));
+        });
     }
 
     public override void GetPotentialCardStats()

@@ -13,9 +13,9 @@ public class MagicFortress : Card
             GameManager.instance.RestorePlayersShield(GameManager.instance.CurrentPlayer, GameManager.instance.d20Flipper.LastFlipIndex);
         });
 
-        ActionsQueue.instance.AddAction(new System.Action(() => {
+        ActionsQueue.instance.AddAction(() => {
             base.Execute();
-        }));
+        });
     }
 
     public override void GetPotentialCardStats()

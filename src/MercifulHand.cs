@@ -18,6 +18,6 @@ public class MercifulHand : Card
     {
         base.GetPotentialCardStats();
         // Expected stat for the AI: (20 + 1) / 2 in integer math is 10.
-        heal = (int)((20 + 1) / 2);
+        heal = (20 + 1) / 2;
     }
 }

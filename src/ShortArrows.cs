@@ -25,9 +25,9 @@ public class ShortArrows : Card
             });
         }
 
-        ActionsQueue.instance.AddAction(new System.Action(() => {
+        ActionsQueue.instance.AddAction(() => {
             base.Execute();
-        }));
+        });
     }
 
     public override void GetPotentialCardStats()

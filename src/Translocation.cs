@@ -6,9 +6,9 @@ public class Translocation : Card
     {
         // Only switches the conversion mode in GameManager; no damage or shield changes here.
         GameManager.instance.DamageAndShieldConvertation();
-        ActionsQueue.instance.AddAction(new System.Action(() => {
+        ActionsQueue.instance.AddAction(() => {
             base.Execute();
-        }));
+        });
     }
 
     public override void GetPotentialCardStats()

@@ -26,6 +26,6 @@ public class WallOfFire : Card
     {
         base.GetPotentialCardStats();
         // Expected d20 value for the AI: (20 + 1) / 2 = 10.
-        damage = (int)((20 + 1) / 2);
+        damage = (20 + 1) / 2;
     }
 }

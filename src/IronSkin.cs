@@ -3,9 +3,6 @@ using UnityEngine;
 public class IronSkin : Card
 
 {
-    public IronSkin() : base() {
-    }
-
     public override void Execute()
     {
         ActionsQueue.instance.AddAction(delegate { GameManager.instance.RestorePlayersShield(GameManager.instance.CurrentPlayer, 4); });

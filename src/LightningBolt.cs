@@ -2,8 +2,6 @@ using UnityEngine;
 
 public class LightningBolt : Card
 {
-    public LightningBolt() : base() {
-    }
     public override void Execute()
     {
         // Hits the opponent, not the player who played the card.

@@ -2,9 +2,6 @@ using UnityEngine;
 
 public class MassiveHeal : Card
 {
-    public MassiveHeal() : base() {
-    }
-
     public override void Execute()
     {
         // Heal and shield are queued separately and run in this order before the base logic.

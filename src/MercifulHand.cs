@@ -2,9 +2,6 @@ using UnityEngine;
 
 public class MercifulHand : Card
 {
-    public MercifulHand() : base() {
-    }
-
     public override void Execute()
     {
         // The flip must finish as its own queued action so LastFlipIndex holds the new roll when

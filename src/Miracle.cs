@@ -2,9 +2,6 @@ using UnityEngine;
 
 public class Miracle : Card
 {
-    public Miracle() : base() {
-    }
-
     public override void Execute()
     {
         // Called directly, not queued, so the doubling flag is set before the base logic below

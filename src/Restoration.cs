@@ -2,9 +2,6 @@ using UnityEngine;
 
 public class Restoration : Card
 {
-    public Restoration() : base() {
-    }
-
     public override void Execute()
     {
         // Heals the player who played the card by a fixed 4.

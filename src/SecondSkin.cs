@@ -2,8 +2,6 @@ using UnityEngine;
 
 public class SecondSkin : Card
 {
-    public SecondSkin() : base() {
-    }
     public override void Execute()
     {
         // Shield restore is queued ahead of the base logic so any doubling sees it as done.

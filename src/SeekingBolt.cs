@@ -4,9 +4,6 @@ using Photon.Realtime;
 
 public class SeekingBolt : Card
 {
-	public SeekingBolt() : base() {
-	}
-
 	public override void Execute()
     {
         // Roll first; the hit below reads LastFlipIndex, so the two must stay in this order.

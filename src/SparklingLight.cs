@@ -2,8 +2,6 @@ using UnityEngine;
 
 public class SparklingLight : Card
 {
-    public SparklingLight() : base() {
-    }
     public override void Execute()
     {
         ActionsQueue.instance.AddAction(delegate { GameManager.instance.HitPlayer(GameManager.instance.CurrentOpponent, 2); });

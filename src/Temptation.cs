@@ -2,8 +2,6 @@ using UnityEngine;
 
 public class Temptation : Card
 {
-    public Temptation() : base() {
-    }
     public override void Execute()
     {
         // Pause the queue so the coin flip can finish before TemptationAction reads its result.

@@ -2,8 +2,6 @@ using UnityEngine;
 
 public class WallOfFire : Card
 {
-    public WallOfFire() : base() {
-    }
     public override void Execute()
     {
         // Pause so the coin flip below settles before the queued d20 roll and hit run.

@@ -72,7 +72,7 @@ public class PlayerMatchStats
         PlayTime = time;
         // 300 minus whole seconds, at least 0, e.g. 120.7 s gives 180 and anything from 300 s up
         // gives 0.
-        score.timeScore = Mathf.Clamp(timeScoreDefault - (int)PlayTime, 0, 300);
+        score.timeScore = Mathf.Clamp(timeScoreDefault - (int)PlayTime, 0, timeScoreDefault);
     }
 
     public void AddMatchDamage(int damage)

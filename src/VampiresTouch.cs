@@ -24,7 +24,7 @@ public class VampiresTouch : Card
         GameManager.instance.CurrentOpponent.HealthPoints = temp;
         // Checked against Player1 and Player2 after the swap, whichever of them is the current
         // player.
-        if (GameManager.instance.Player1.HealthPoints == 20 && GameManager.instance.Player2.HealthPoints == 1)
+        if (GameManager.instance.Player1.HealthPoints == GameManager.instance.MaxHealth && GameManager.instance.Player2.HealthPoints == 1)
         {
             AchievementsManager.instance.TrueDemonsLuck();
         }

@@ -13,8 +13,8 @@ public class Wellness : Card
         }
         else
         {
-            // Above 10 health is set straight to 20, outside the queue.
-            GameManager.instance.CurrentPlayer.HealthPoints = 20;
+            // Above 10 health is set straight to the maximum, outside the queue.
+            GameManager.instance.CurrentPlayer.HealthPoints = GameManager.instance.MaxHealth;
         }
         ActionsQueue.instance.AddAction(() => {
             base.Execute();
@@ -30,7 +30,6 @@ public class Wellness : Card
         }
         else
         {
-            // The prediction uses MaxHealth while the effect writes a literal 20.
             heal = GameManager.instance.MaxHealth - GameManager.instance.CurrentPlayer.HealthPoints;
         }
     }

@@ -47,15 +47,15 @@ public class CardHistory : MonoBehaviour
         {
             // The achievement fires once the second CunningCloak this turn is counted; it can fire
             // again on later passes.
-            int thimbleRiggerCountant = 0;
+            int cunningCloakCount = 0;
 
             foreach (Card card in usedCardsThisTurn)
             {
                 if (card.GetComponent<CunningCloak>() != null)
                 {
-                    thimbleRiggerCountant++;
+                    cunningCloakCount++;
                 }
-                if (thimbleRiggerCountant == 2)
+                if (cunningCloakCount == 2)
                 {
                     AchievementsManager.instance.ThimbleRigger();
                 }

@@ -61,13 +61,13 @@ public class ChooseMenu : MonoBehaviour, IDragHandler, IEndDragHandler
     }
 
     /// <summary>
-    /// Moves the selection by num; 0 re-centres the current pack after a drag.
+    /// Moves the selection by step; 0 re-centres the current pack after a drag.
     /// </summary>
-    public void Change(int num)
+    public void Change(int step)
     {
         if (!change)
         {
-            selectedPack += num;
+            selectedPack += step;
             // Pack index is held to 0..2, whatever the size of packs.
             selectedPack = Mathf.Clamp(selectedPack, 0, 2);
 
@@ -75,7 +75,7 @@ public class ChooseMenu : MonoBehaviour, IDragHandler, IEndDragHandler
             Invoke("ClearTokens", 0.1f);
 
             //move packs
-            if (num != 0)
+            if (step != 0)
             {
                 // Every pack shifts by the selected pack's offset, bringing it to x = 0.
                 float offset = packs[selectedPack].AnchoredPositionX;
@@ -87,8 +87,6 @@ public class ChooseMenu : MonoBehaviour, IDragHandler, IEndDragHandler
             else
             {
                 float offset = packs[selectedPack].AnchoredPositionX;
-                // Written to num but not read again.
-                num = offset > 0 ? 1 : -1;
                 foreach (var p in packs)
                 {
                     StartCoroutine(ChangePack(p, -offset));
@@ -146,26 +144,26 @@ public class ChooseMenu : MonoBehaviour, IDragHandler, IEndDragHandler
         if (Mathf.Abs(packs[selectedPack].AnchoredPositionX) > 1050f)
         {
             // A pack right of centre means the user dragged toward the previous pack.
-            int num = packs[selectedPack].AnchoredPositionX > 0 ? -2 : 2;
+            int step = packs[selectedPack].AnchoredPositionX > 0 ? -2 : 2;
 
             // At the ends the step becomes 0 so the pack re-centres instead of clamping away.
-            if (num == -2 && selectedPack == 0 || num == 2 && selectedPack == packs.Count - 1)
+            if (step == -2 && selectedPack == 0 || step == 2 && selectedPack == packs.Count - 1)
             {
-                num = 0;
+                step = 0;
             }
 
-            Change(num);
+            Change(step);
         }
         else if (Mathf.Abs(packs[selectedPack].AnchoredPositionX) > 150)
         {
-            int num = packs[selectedPack].AnchoredPositionX > 0 ? -1 : 1;
+            int step = packs[selectedPack].AnchoredPositionX > 0 ? -1 : 1;
 
-            if (num == -1 && selectedPack == 0 || num == 1 && selectedPack == packs.Count - 1)
+            if (step == -1 && selectedPack == 0 || step == 1 && selectedPack == packs.Count - 1)
             {
-                num = 0;
+                step = 0;
             }
 
-            Change(num);
+            Change(step);
         }
         else
         {

@@ -44,9 +44,9 @@ public class DeckController : MonoBehaviourPun
     }
     private void ShuffleDeck()
     {
-        int x = deckToShuffle.Count;
+        int deckSize = deckToShuffle.Count;
 
-        for (int i = 0; i < x; i++)
+        for (int i = 0; i < deckSize; i++)
         {
             int cardIndex = 0;
 

@@ -23,9 +23,9 @@ public class PlayerLayoutGroup : MonoBehaviourPunCallbacks
     /// </summary>
     public void JoinedRoom()
     {        
-        foreach (Transform transform in transform)
+        foreach (Transform child in transform)
         {
-            Destroy(transform.gameObject);
+            Destroy(child.gameObject);
         }
 
         playerListings.Clear();
